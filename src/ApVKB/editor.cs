@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Transitions;
 using System.Drawing.Imaging;
 using System.Threading;
 using Selrivik;
@@ -260,7 +259,6 @@ namespace PrireLia {
                 mainForm.backGround.BackgroundImageLayout = ImageLayout.None;
             }
         }
-        private bool keysCanMove = true;
         private void timerKeyHits_Tick(object sender, EventArgs e) {
 
             if (this == Form.ActiveForm && keysCanMove) {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Timers;
 using System.Windows.Forms;
 
@@ -10,6 +11,16 @@ namespace PrireLia
     public partial class editor : Form
     {
         private System.ComponentModel.IContainer components = null;
+
+        [DllImport("user32.dll")]
+        static extern short GetAsyncKeyState(Keys vKey);
+
+        main mainForm;
+        Point offset;
+        Keys sKey;
+        bool run;
+        bool MenuExecuteOnce = false;
+        new Selrivik.MyMenu Menu;
 
         //global Variables
 
