@@ -25,7 +25,9 @@ namespace PrireLia
             getKey(sender, e);
 
             mainForm.btnList.lKey[selectedKey[0]] = sKey;
-            txtKey.Enabled = true;
+            // Enabled after the click that entered txtKey is done, and its mouse capture let go: Mono would hand the focus back
+            // and enter txtKey again, and keep the capture, as the button was released while txtKey was disabled.
+            BeginInvoke((Action)(() => { txtKey.Enabled = true; txtKey.Capture = false; }));
             Selrivik.MouseHook.UnHook();
             keysCanMove = true;
         }
