@@ -307,7 +307,7 @@ namespace PrireLia
                 if (openFileDialog2.FileName.StartsWith(Application.StartupPath))
                 {
                     key = openFileDialog2.FileName;
-                    key = key.TrimStart(Application.StartupPath.ToCharArray());
+                    key = key.Substring(Application.StartupPath.Length + 1);
                     key = key.Insert(0, @".\");
                     mainForm.globalImages.Add(
                             new Bitmap(Image.FromFile(openFileDialog2.FileName)),
