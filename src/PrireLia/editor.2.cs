@@ -582,7 +582,7 @@ namespace PrireLia
         private void buttonRemoveImage_Click(object sender, EventArgs e)
         {
             int count;
-            if (imgListBox.SelectedIndex > 1)
+            if (imgListBox.SelectedIndex > -1)
             {
                 count = 0;
                 foreach (Button btn in mainForm.btnList.lBtn)
