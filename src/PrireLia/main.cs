@@ -77,6 +77,7 @@ namespace PrireLia
 
         void main_Load(object sender, EventArgs e)
         {
+            backGround.Bounds = Bounds;
             backGround.Show();
             timerKeys.Enabled = true;
         }
