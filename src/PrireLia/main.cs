@@ -173,7 +173,7 @@ namespace PrireLia
             {
                 p.BackColor = color;
                 p.Size = new Size(size, size);
-                p.Visible = true;
+                p.Visible = size > 0;
             }
         }
 
