@@ -36,6 +36,8 @@ namespace PrireLia
 
         public main()
         {
+            LocationChanged += main_BoundsChanged;
+            SizeChanged += main_BoundsChanged;
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.Manual;
             Location = new Point(100, 100);
@@ -56,7 +58,6 @@ namespace PrireLia
             panel4.Dock = DockStyle.Bottom;
             Controls.AddRange(new Control[] { panel1, panel2, panel3, panel4 });
             DrawBorder(Color.Black, 0);
-            DrawBorder();
 
             cMenu.Items.Add("Edit Layout", null, editLayout_Click);
             cMenu.Items.Add("Exit", null, exit_Click);
@@ -67,8 +68,6 @@ namespace PrireLia
             MouseHook.MouseWheel += onMouseWheel;
             Load += main_Load;
             VisibleChanged += main_VisibleChanged;
-            LocationChanged += main_BoundsChanged;
-            SizeChanged += main_BoundsChanged;
             FormClosing += main_FormClosing;
 
             if (Settings.Default.CurrentLayout != "" && File.Exists(Settings.Default.CurrentLayout))
@@ -77,7 +76,6 @@ namespace PrireLia
 
         void main_Load(object sender, EventArgs e)
         {
-            backGround.Bounds = Bounds;
             backGround.Show();
             timerKeys.Enabled = true;
         }
@@ -326,7 +324,6 @@ namespace PrireLia
                 globalImages.RemoveAt(0);
 
             Size = new Size(l.Width, l.Height);
-            backGround.Size = Size;
             backGround.BackColor = Color.FromArgb(l.BackColor);
             backGround.TransparencyKey = Color.FromArgb(l.TransparencyKey);
             BackColor = Color.FromArgb(l.TransparencyKey);
