@@ -49,9 +49,15 @@ namespace PrireLia.Tests
                 Assert.True(Until(() => u.List.highlighted[0]));
                 X("keyup a");
                 Assert.True(Until(() => !u.List.highlighted[0]));
-                X("click 4");
+                X(At(u.Main, 400, 300) + " click 4");
                 Assert.True(Until(() => up == 1 && !u.List.highlighted[1]));
                 Assert.Equal(0, down);
+                // Space lights its button on the active overlay, and presses no other.
+                u.List.lKey[2] = Keys.Space;
+                X("keydown space");
+                Assert.True(Until(() => u.List.highlighted[2]));
+                Pump(100);
+                Assert.Equal(new[] { Color.White.ToArgb(), Color.SteelBlue.ToArgb() }, new[] { Shown(u.B(0)), Shown(u.B(2)) });
             }
         }
 

@@ -133,6 +133,17 @@ namespace PrireLia.Tests
             return "mousemove " + p.X + " " + p.Y;
         }
 
+        // The colour that the screen shows at point (8, 8) of c.
+        public static int Shown(Control c)
+        {
+            using (Bitmap shot = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(shot))
+            {
+                g.CopyFromScreen(c.PointToScreen(new Point(8, 8)), Point.Empty, new Size(1, 1));
+                return shot.GetPixel(0, 0).ToArgb();
+            }
+        }
+
         public static void ClickOn(Control c, int x = 5, int y = 5) => X(At(c, x, y) + " click 1");
 
         // A press at (x, y) of c, dragged by (dx, dy) and released.
@@ -221,7 +232,7 @@ namespace PrireLia.Tests
 
         public void Dispose()
         {
-            X("keyup ctrl a z Delete Right Down b");
+            X("keyup ctrl a z Delete Right Down b space");
             if (Ed != null && !Ed.IsDisposed)
                 Ed.Close();
             if (!Main.IsDisposed)

@@ -191,6 +191,7 @@ namespace PrireLia
         {
             Button b = new Button();
             b.FlatStyle = FlatStyle.Flat;
+            b.TabStop = false;
             b.Size = new Size(50, 50);
             b.BackColor = Color.White;
             b.FlatAppearance.MouseDownBackColor = Color.SteelBlue;
