@@ -226,15 +226,19 @@ namespace PrireLia.Tests
         {
             using (Ui u = new Ui(2))
             {
+                u.List.hSizeInc[0] = 2;
+                u.List.hSizeInc[1] = 6;
                 u.Edit();
                 string seen = u.Sections;
-                foreach (System.Action a in new System.Action[] { () => ClickOn(u.B(0)), () => u.Do("btnSelect"), () => u.Do("btnLock"),
+                foreach (System.Action a in new System.Action[] { () => ClickOn(u.B(1)), () => u.Do("btnSelect"), () => u.Do("btnLock"),
                     () => ClickOn(u.B(0)), () => u.Do("btnSelect"), () => ClickOn(u.Work, 400, 300) })
                 {
                     a();
                     seen += " " + u.Sections;
                 }
                 Assert.Equal("0000011111 1111100011 0111100011 0000011111 0010000011 0010000011 0000011111", seen);
+                // The fields that the selection fills write nothing back to it.
+                Assert.Equal(new[] { 2, 6 }, u.List.hSizeInc);
             }
         }
 

@@ -37,7 +37,7 @@ namespace PrireLia
 
         private void txtHighSizeInc_TextChanged(object sender, EventArgs e)
         {
-            if (txtHighSizeInc.Text != "")
+            if (!dontExecute && txtHighSizeInc.Text != "")
             {
                 int count = 0;
                 foreach (Button btn in selectedButton)
