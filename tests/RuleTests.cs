@@ -186,7 +186,7 @@ namespace PrireLia.Tests
         [Fact]
         public void ALayoutIsSavedAndLoadedBackWhole()
         {
-            string file = Path.Combine(Dir, "whole.xml"), saved;
+            string file = Path.Combine(Dir, "whole.xml"), unlocked = Path.Combine(Dir, "unlocked.xml"), saved;
             using (Ui u = new Ui(2))
             {
                 main m = u.Main;
@@ -200,6 +200,14 @@ namespace PrireLia.Tests
                 m.backGround.BackgroundImageLayout = ImageLayout.Stretch;
                 m.SaveToFile(file);
                 saved = Layout(m);
+                // Save in the editor, unlocked with a button selected, writes the same and leaves the button as it was.
+                u.Edit();
+                u.Unfold(9);
+                u.Do("btnLock");
+                ClickOn(u.B(1), 60, 10);
+                u.Do("buttonSave", unlocked);
+                Assert.Equal(File.ReadAllText(file), File.ReadAllText(unlocked));
+                Assert.Equal(saved, Layout(m));
             }
             using (Ui u = new Ui(0, file))
                 Assert.Equal(saved, Layout(u.Main));

@@ -268,18 +268,20 @@ namespace PrireLia
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 int count = 0;
-                foreach (Button btn in selectedButton)    // remove light blue coloring of Buttons. buttons keys remain!
-                {
-                    unHighlightButton(btn, selectedKey[count]);
-                    count++;
-                }
+                if (mainForm.locked)
+                    foreach (Button btn in selectedButton)    // remove light blue coloring of Buttons. buttons keys remain!
+                    {
+                        unHighlightButton(btn, selectedKey[count]);
+                        count++;
+                    }
                 mainForm.SaveToFile(saveFileDialog1.FileName);
                 count = 0;
-                foreach (Button btn in selectedButton)
-                {
-                    highlightButton(btn, selectedKey[count]);
-                    count++;
-                }
+                if (mainForm.locked)
+                    foreach (Button btn in selectedButton)
+                    {
+                        highlightButton(btn, selectedKey[count]);
+                        count++;
+                    }
 
 
             }
