@@ -221,6 +221,11 @@ namespace PrireLia.Tests
                 Assert.Equal(c[7], b.BackColor);
                 u.Do("backgroundTransparentToolStripMenuItem");
                 Assert.True(b.BackColor == Color.Transparent && u.Get<CheckBox>("checkBox1").Checked);
+                ClickOn(u.Work, 300, 200);
+                ClickOn(b);
+                Assert.True(u.Get<CheckBox>("checkBox1").Checked);
+                u.Do("checkBox1");
+                Assert.Equal(new[] { c[7], c[6] }, new[] { b.BackColor, b.FlatAppearance.MouseDownBackColor });
                 u.Do("sendToBackToolStripMenuItem");
                 Assert.Equal(u.Work.Controls.Count - 1, u.Work.Controls.GetChildIndex(b));
             }

@@ -567,7 +567,7 @@ namespace PrireLia
                 cBoxTxtAlign.SelectedIndex = cBoxTxtAlign.FindStringExact(selectedButton[0].TextAlign.ToString());
                 dontExecute = false;
 
-                if (selectedButton[0].BackColor == Color.FromArgb(Color.Transparent.ToArgb()))
+                if (selectedButton[0].BackColor.ToArgb() == Color.Transparent.ToArgb())
                 {
                     checkBox1.Checked = true;
                 }
