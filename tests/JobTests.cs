@@ -237,7 +237,7 @@ namespace PrireLia.Tests
             using (Ui u = new Ui(2))
             {
                 Color[] c = colours;
-                string[] clicks = { "pickHighlightColorToolStripMenuItem", "pickBorderColorToolStripMenuItem", "setFontColorToolStripMenuItem",
+                string[] clicks = { "pickBorderColorToolStripMenuItem", "pickHighlightColorToolStripMenuItem", "setFontColorToolStripMenuItem",
                     "setFontHighlightToolStripMenuItem", "setColorToolStripMenuItem", "setHighlightToolStripMenuItem" };
                 int border = u.B(0).FlatAppearance.BorderSize;
                 Font f = new Font(u.B(0).Font.FontFamily, 15, FontStyle.Italic);
@@ -251,7 +251,7 @@ namespace PrireLia.Tests
                 for (int i = 0; i < 2; i++)
                 {
                     Button b = u.B(i);
-                    Assert.Equal(new object[] { border + 1, f, c[1], c[0], c[2], c[3], c[1], c[2], c[4], c[5] }, new object[] {
+                    Assert.Equal(new object[] { border + 1, f, c[0], c[1], c[2], c[3], c[0], c[2], c[4], c[5] }, new object[] {
                         b.FlatAppearance.BorderSize, b.Font, u.List.bColor[i], u.List.hBColor[i], u.List.tColor[i], u.List.hTColor[i],
                         b.FlatAppearance.BorderColor, b.ForeColor, b.BackColor, b.FlatAppearance.MouseDownBackColor });
                 }

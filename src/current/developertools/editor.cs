@@ -469,7 +469,8 @@ namespace PrireLia
                 foreach (Keys Key in mainForm.btnList.lKey)
                 {
                     mainForm.btnList.hBColor[i] = this.colorDialog1.Color;
-                    mainForm.btnList.lBtn[i].FlatAppearance.BorderColor = this.colorDialog1.Color;
+                    if (mainForm.btnList.highlighted[i])
+                        mainForm.btnList.lBtn[i].FlatAppearance.BorderColor = this.colorDialog1.Color;
                     i++;
                 }
             }
