@@ -143,6 +143,12 @@ namespace PrireLia.Tests
                 Assert.Equal(new[] { "0.png", "2.png" }, u.Main.globalImages.FileName);
                 Assert.Equal(new[] { 2, 3, 3 }, new[] { u.Get<ListBox>("imgListBox").Items.Count, u.Get<ComboBox>("comboBox1").Items.Count,
                     u.Get<ComboBox>("comboBox3").Items.Count });
+                // The work area keeps its image when one before it goes.
+                u.Get<ComboBox>("comboBox3").SelectedIndex = 2;
+                u.Get<ListBox>("imgListBox").SelectedIndex = 0;
+                u.Do("buttonRemoveImage");
+                Assert.Same(u.Main.globalImages.imgList[0], u.Main.backGround.BackgroundImage);
+                Assert.Equal(new[] { "2.png" }, u.Main.globalImages.FileName);
             }
         }
 

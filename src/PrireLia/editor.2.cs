@@ -614,10 +614,10 @@ namespace PrireLia
                     mainForm.backGround.BackgroundImage = null;
 
 
+                mainForm.globalImages.RemoveAt(imgListBox.SelectedIndex);
                 comboBox1.Items.RemoveAt(imgListBox.SelectedIndex + 1);
                 comboBox2.Items.RemoveAt(imgListBox.SelectedIndex + 1);
                 comboBox3.Items.RemoveAt(imgListBox.SelectedIndex + 1);
-                mainForm.globalImages.RemoveAt(imgListBox.SelectedIndex);
                 try
                 {
                     imgListBox.Items.RemoveAt(imgListBox.SelectedIndex);
