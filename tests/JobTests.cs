@@ -401,6 +401,11 @@ namespace PrireLia.Tests
                 Assert.Equal(-bar.Value, u.Menu.Top);
                 Drag(tools, 20, 2, 0, 100);
                 Assert.InRange(tools.Top, 50, 150);
+                ClickOn(u.Get<Button>("btnAdd"));
+                Assert.True(u.Ed.addButton);
+                X(At(u.Work, 300, 200));
+                X(At(u.Work, 310, 210));
+                X("click 1");
                 u.Do("hideToolBoxToolStripMenuItem");
                 Assert.False(tools.Visible);
                 u.Do("hideToolBoxToolStripMenuItem");

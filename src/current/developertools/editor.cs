@@ -147,6 +147,8 @@ namespace PrireLia
         private void ToolBarMouseUp(object sender, MouseEventArgs e)
         {
             dragging = false;
+            if (sender == panel3)
+                this.dontExecuteToolBar = false;
             panel4.Focus();
         }
         #endregion
