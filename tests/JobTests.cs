@@ -218,7 +218,7 @@ namespace PrireLia.Tests
                 u.Do("checkBox1");
                 Assert.True(b.BackColor == Color.Transparent && b.FlatAppearance.MouseDownBackColor == Color.Transparent);
                 u.Do("checkBox1");
-                Assert.Equal(c[7], b.BackColor);
+                Assert.Equal(new[] { c[7], c[6], c[7] }, new[] { b.BackColor, u.Get<Panel>("BGpanel").BackColor, u.Get<Panel>("BGHpanel").BackColor });
                 u.Do("backgroundTransparentToolStripMenuItem");
                 Assert.True(b.BackColor == Color.Transparent && u.Get<CheckBox>("checkBox1").Checked);
                 ClickOn(u.Work, 300, 200);

@@ -228,8 +228,8 @@ namespace PrireLia {
                         b.FlatAppearance.MouseDownBackColor = transButtonAppeal.BackHighColor;
                         b.BackColor = transButtonAppeal.BackColor;
                     }
-                    BGpanel.BackColor = transButtonAppeal.BackColor;
-                    BGHpanel.BackColor = transButtonAppeal.BackHighColor;
+                    BGpanel.BackColor = transButtonAppeal.BackHighColor;
+                    BGHpanel.BackColor = transButtonAppeal.BackColor;
                 }
             }
         }
