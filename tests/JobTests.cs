@@ -247,6 +247,7 @@ namespace PrireLia.Tests
                 u.Do("smallerToolStripMenuItem");
                 for (int i = 0; i < 6; i++)
                     u.Do(clicks[i], c[i]);
+                u.Do("buttonBorderColor", DialogResult.Cancel);
                 u.Do("setFontToolStripMenuItem", f);
                 for (int i = 0; i < 2; i++)
                 {

@@ -179,7 +179,8 @@ namespace PrireLia.Tests
         }
 
         // Runs click while a timer answers the modal dialogs it opens: the colour, font or file name `value` is
-        // put in and OK pressed; a message box is closed. One still open after 3 s is cancelled.
+        // put in and OK pressed; a message box is closed. One answered DialogResult.Cancel, or still open after 3 s, is
+        // cancelled.
         // Returns the message box's text.
         public static string Answer(object value, Action click)
         {
@@ -194,7 +195,7 @@ namespace PrireLia.Tests
                         return;
                     object d = Field(f, "owner");
                     text = (string)Field(f, "msgbox_text") ?? text;
-                    if (++ticks > 30)
+                    if (++ticks > 30 || value is DialogResult)
                         f.DialogResult = DialogResult.Cancel;
                     else if (d is FileDialog)
                     {

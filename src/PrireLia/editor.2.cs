@@ -289,7 +289,8 @@ namespace PrireLia
 
         private void buttonBorderColor_Click(object sender, EventArgs e)
         {
-            colorDialog1.ShowDialog();          // shows up color Dialog for border color
+            if (colorDialog1.ShowDialog() != DialogResult.OK)          // shows up color Dialog for border color
+                return;
 
             // set the new border color
             int count = 0;
