@@ -256,6 +256,10 @@ namespace PrireLia.Tests
                         b.FlatAppearance.BorderSize, b.Font, u.List.bColor[i], u.List.hBColor[i], u.List.tColor[i], u.List.hTColor[i],
                         b.FlatAppearance.BorderColor, b.ForeColor, b.BackColor, b.FlatAppearance.MouseDownBackColor });
                 }
+                u.Do("btnSelect");
+                u.Do("btnRemove");
+                u.Do("setFontToolStripMenuItem", f);
+                Assert.Empty(u.List.lBtn);
             }
         }
 

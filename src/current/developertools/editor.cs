@@ -527,7 +527,8 @@ namespace PrireLia
 
         private void setFontToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.fontDialog1.Font = mainForm.btnList.lBtn[0].Font;
+            if (mainForm.btnList.lBtn.Count > 0)
+                this.fontDialog1.Font = mainForm.btnList.lBtn[0].Font;
             try
             {
                 if (this.fontDialog1.ShowDialog() == DialogResult.OK)
