@@ -459,8 +459,8 @@ namespace PrireLia
                     mainForm.btnList.bColor[i] = this.colorDialog1.Color;
                     i++;
                 }
+                this.BrdCpanel.BackColor = this.colorDialog1.Color;
             }
-            this.BrdCpanel.BackColor = this.colorDialog1.Color;
         }
 
         private void pickHighlightColorToolStripMenuItem_Click(object sender, EventArgs e)
@@ -475,8 +475,8 @@ namespace PrireLia
                         mainForm.btnList.lBtn[i].FlatAppearance.BorderColor = this.colorDialog1.Color;
                     i++;
                 }
+                this.BrdHpanel.BackColor = this.colorDialog1.Color;
             }
-            this.BrdHpanel.BackColor = this.colorDialog1.Color;
         }
 
         private void setFontColorToolStripMenuItem_Click(object sender, EventArgs e)
@@ -502,8 +502,8 @@ namespace PrireLia
                     }
                     i++;
                 }
+                this.Fpanel.BackColor = this.colorDialog1.Color;
             }
-            this.Fpanel.BackColor = this.colorDialog1.Color;
         }
 
         private void setFontHighlightToolStripMenuItem_Click(object sender, EventArgs e)
@@ -521,8 +521,8 @@ namespace PrireLia
 
                     b.ForeColor = this.colorDialog1.Color;
                 }
+                this.FHpanel.BackColor = this.colorDialog1.Color;
             }
-            this.FHpanel.BackColor = this.colorDialog1.Color;
         }
 
         private void setFontToolStripMenuItem_Click(object sender, EventArgs e)
