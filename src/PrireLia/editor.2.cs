@@ -312,9 +312,10 @@ namespace PrireLia
                     key = openFileDialog2.FileName;
                     key = key.Substring(Application.StartupPath.Length + 1);
                     key = key.Insert(0, @".\");
-                    mainForm.globalImages.Add(
-                            new Bitmap(Image.FromFile(openFileDialog2.FileName)),
-                            key, Color.Fuchsia);
+                    using (Image img = Image.FromFile(openFileDialog2.FileName))
+                        mainForm.globalImages.Add(
+                                new Bitmap(img),
+                                key, Color.Fuchsia);
                     key = System.IO.Path.GetFileName(openFileDialog2.FileName);
                     comboBox1.Items.Add(key);
                     comboBox2.Items.Add(key);
@@ -323,9 +324,10 @@ namespace PrireLia
                 }
                 else
                 {
-                    mainForm.globalImages.Add(
-                            new Bitmap(Image.FromFile(openFileDialog2.FileName)),
-                            openFileDialog2.FileName, Color.Fuchsia);
+                    using (Image img = Image.FromFile(openFileDialog2.FileName))
+                        mainForm.globalImages.Add(
+                                new Bitmap(img),
+                                openFileDialog2.FileName, Color.Fuchsia);
                     key = System.IO.Path.GetFileName(openFileDialog2.FileName);
                     comboBox1.Items.Add(key);
                     comboBox2.Items.Add(key);
