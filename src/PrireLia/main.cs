@@ -322,7 +322,10 @@ namespace PrireLia
                 b.Dispose();
             btnList.ClearSafe();
             while (globalImages.imgList.Count > 0)
+            {
+                globalImages.imgList[0].Dispose();
                 globalImages.RemoveAt(0);
+            }
 
             Size = new Size(l.Width, l.Height);
             backGround.BackColor = Color.FromArgb(l.BackColor);
@@ -332,7 +335,8 @@ namespace PrireLia
             backGround.Opacity = l.Opacity;
             DrawBorder(Color.FromArgb(l.BorderColor), l.BorderSize);
             foreach (LayoutImage i in l.Images)
-                globalImages.Add(new Bitmap(Image.FromFile(GlobalImages.path(i.FileName))), i.FileName, Color.FromArgb(i.TransColor));
+                using (Image img = Image.FromFile(GlobalImages.path(i.FileName)))
+                    globalImages.Add(new Bitmap(img), i.FileName, Color.FromArgb(i.TransColor));
             backGround.BackgroundImage = l.BackgroundImage >= 0 ? globalImages.imgList[l.BackgroundImage] : null;
             backGround.BackgroundImageLayout = l.Stretch ? ImageLayout.Stretch : ImageLayout.None;
 
@@ -468,6 +472,7 @@ namespace PrireLia
 
             public void RemoveAt(int index)
             {
+                original[index].Dispose();
                 original.RemoveAt(index);
                 FileName.RemoveAt(index);
                 TransColor.RemoveAt(index);
