@@ -308,6 +308,9 @@ namespace PrireLia.Tests
             using (Ui u = new Ui(1))
             {
                 u.Edit();
+                u.Do("btnSelect");
+                u.Do("testImage2ToolStripMenuItem");
+                Assert.Null(u.B(0).BackgroundImage);
                 u.Unfold(8);
                 u.Do("buttonAddImage", files[0]);
                 u.Do("buttonAddImage", files[1]);

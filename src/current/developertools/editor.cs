@@ -691,6 +691,8 @@ namespace PrireLia
 
         private void testImage2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (mainForm.globalImages.imgList.Count == 0)
+                return;
             foreach (Button k in this.selectedButton)
             {
                 k.BackgroundImage = mainForm.globalImages.imgList[0];
