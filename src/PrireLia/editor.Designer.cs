@@ -555,12 +555,12 @@ namespace PrireLia
             this.checkBoxPreviewBGColor.Font = new System.Drawing.Font("Tahoma", 8.25F);
             this.checkBoxPreviewBGColor.Name = "checkBoxPreviewBGColor";
             this.checkBoxPreviewBGColor.Text = "Preview Background Color";
-            this.checkBoxPreviewBGColor.CheckedChanged += new System.EventHandler(this.checkBox2_CheckedChanged);
+            this.checkBoxPreviewBGColor.CheckedChanged += new System.EventHandler(this.checkBoxPreviewBGColor_CheckedChanged);
             this.checkBoxDrawBorder.AutoSize = true;
             this.checkBoxDrawBorder.Font = new System.Drawing.Font("Tahoma", 8.25F);
             this.checkBoxDrawBorder.Name = "checkBoxDrawBorder";
             this.checkBoxDrawBorder.Text = "Draw Border";
-            this.checkBoxDrawBorder.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
+            this.checkBoxDrawBorder.CheckedChanged += new System.EventHandler(this.checkBoxDrawBorder_CheckedChanged);
             this.checkBoxStretch.AutoSize = true;
             this.checkBoxStretch.Font = new System.Drawing.Font("Tahoma", 8.25F);
             this.checkBoxStretch.Name = "checkBoxStretch";
@@ -628,7 +628,7 @@ namespace PrireLia
             this.buttonChangeSize.Name = "buttonChangeSize";
             this.buttonChangeSize.Size = new System.Drawing.Size(86, 23);
             this.buttonChangeSize.Text = "Apply";
-            this.buttonChangeSize.Click += new System.EventHandler(this.button1_Click);
+            this.buttonChangeSize.Click += new System.EventHandler(this.buttonChangeSize_Click);
             this.timerKeyHits.Interval = 20;
             this.timerKeyHits.Tick += new System.EventHandler(this.timerKeyHits_Tick);
             this.openFileDialog1.DefaultExt = "xml";

@@ -234,7 +234,7 @@ namespace PrireLia {
             }
         }
 
-        private void checkBox2_CheckedChanged(object sender, EventArgs e) {
+        private void checkBoxPreviewBGColor_CheckedChanged(object sender, EventArgs e) {
             if (checkBoxPreviewBGColor.Checked) {
                 panel1.BackColor = mainForm.backGround.BackColor;
             } else {
@@ -242,7 +242,7 @@ namespace PrireLia {
             }
         }
 
-        private void checkBox3_CheckedChanged(object sender, EventArgs e) {
+        private void checkBoxDrawBorder_CheckedChanged(object sender, EventArgs e) {
             if (checkBoxDrawBorder.Checked) {
                 mainForm.DrawBorder(Color.Black, 1);
                 mainForm.drawBorder = true;

@@ -339,7 +339,7 @@ namespace PrireLia
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonChangeSize_Click(object sender, EventArgs e)
         {
             mainForm.Size = new Size(Convert.ToInt16(txtMainWidth.Text), Convert.ToInt16(txtMainHeight.Text));
             mainForm.backGround.Size = mainForm.Size;
