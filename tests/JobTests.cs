@@ -162,7 +162,7 @@ namespace PrireLia.Tests
                     if (i == 1)
                         u.Keys("Delete");
                     else
-                        u.Do(i == 0 ? "btnRemove" : "moveToolStripMenuItem");
+                        u.Do(i == 0 ? "btnRemove" : "removeToolStripMenuItem");
                     Assert.False(u.List.lBtn.Contains(b) || u.Work.Contains(b));
                     if (i == 0)
                         u.Keys("ctrl+z");

@@ -114,7 +114,7 @@ namespace PrireLia
             this.colorDialog1 = new System.Windows.Forms.ColorDialog();
             this.fontDialog1 = new System.Windows.Forms.FontDialog();
             this.cMenu2 = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.moveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.removeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.undoRemoveToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem7 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
@@ -270,7 +270,7 @@ namespace PrireLia
             this.btnRemove.Name = "btnRemove";
             this.btnRemove.Size = new System.Drawing.Size(32, 32);
             this.btnRemove.TabIndex = 2;
-            this.btnRemove.Click += new System.EventHandler(this.moveToolStripMenuItem_Click);
+            this.btnRemove.Click += new System.EventHandler(this.removeToolStripMenuItem_Click);
             this.btnRemove.GotFocus += new System.EventHandler(this.onFocus);
             this.btnRemove.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ToolBarMouseDown);
             this.btnRemove.MouseEnter += new System.EventHandler(this.btnToolBar_MouseEnter);
@@ -639,7 +639,7 @@ namespace PrireLia
 
 
             this.cMenu2.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.moveToolStripMenuItem,
+            this.removeToolStripMenuItem,
             this.undoRemoveToolStripMenuItem1,
             this.toolStripMenuItem7,
             this.toolStripSeparator1,
@@ -654,9 +654,9 @@ namespace PrireLia
             this.copyButtonAppearanceToolStripMenuItem,
             this.pasteButtonAppearanceToolStripMenuItem});
             this.cMenu2.Name = "cMenu2";
-            this.moveToolStripMenuItem.Name = "moveToolStripMenuItem";
-            this.moveToolStripMenuItem.Text = "Remove";
-            this.moveToolStripMenuItem.Click += new System.EventHandler(this.moveToolStripMenuItem_Click);
+            this.removeToolStripMenuItem.Name = "removeToolStripMenuItem";
+            this.removeToolStripMenuItem.Text = "Remove";
+            this.removeToolStripMenuItem.Click += new System.EventHandler(this.removeToolStripMenuItem_Click);
             this.undoRemoveToolStripMenuItem1.Enabled = false;
             this.undoRemoveToolStripMenuItem1.Name = "undoRemoveToolStripMenuItem1";
             this.undoRemoveToolStripMenuItem1.Text = "Undo Remove";
@@ -911,7 +911,7 @@ namespace PrireLia
         private System.Windows.Forms.ColorDialog colorDialog1;
         private System.Windows.Forms.FontDialog fontDialog1;
         private System.Windows.Forms.ContextMenuStrip cMenu2;
-        private System.Windows.Forms.ToolStripMenuItem moveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem removeToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem undoRemoveToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem7;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;

@@ -305,7 +305,7 @@ namespace PrireLia {
                 }
                 if (GetAsyncKeyState(Keys.Delete) < 0) {
                     if (!hitDelete) {
-                        moveToolStripMenuItem_Click(sender, e);
+                        removeToolStripMenuItem_Click(sender, e);
                         hitDelete = true;
                     }
                 } else {

@@ -365,7 +365,7 @@ namespace PrireLia
             this.panel4.Focus();
         }
         #region Stuff
-        private void moveToolStripMenuItem_Click(object sender, EventArgs e)
+        private void removeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (!dontExecuteToolBar)
             {
