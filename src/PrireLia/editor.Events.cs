@@ -536,7 +536,7 @@ namespace PrireLia {
                 panelImgTrans.BackColor = mainForm.globalImages.TransColor[imgListBox.SelectedIndex];
         }
 
-        private void bWokerAddButtonMouseMove(object sender, DoWorkEventArgs e) {
+        private void bWorkerAddButtonMouseMove(object sender, DoWorkEventArgs e) {
 
             while (this.addButton) {
                 Thread.Sleep(10);

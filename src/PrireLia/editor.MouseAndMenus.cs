@@ -403,10 +403,10 @@ namespace PrireLia
                 mainForm.btnList.lBtn.Last().BringToFront();
                 this.addButton = true;
                 this.MousePos = new Point(this.panel1.Width / 2, this.panel1.Height / 2);
-                using (BackgroundWorker bWoker = new BackgroundWorker())
+                using (BackgroundWorker bWorker = new BackgroundWorker())
                 {
-                    bWoker.DoWork += new DoWorkEventHandler(bWokerAddButtonMouseMove);
-                    bWoker.RunWorkerAsync(e);
+                    bWorker.DoWork += new DoWorkEventHandler(bWorkerAddButtonMouseMove);
+                    bWorker.RunWorkerAsync(e);
                 }
             }
             else
