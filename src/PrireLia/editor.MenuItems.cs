@@ -379,11 +379,11 @@ namespace PrireLia {
                 tmp.BottomPanel.Controls.Add(checkBoxDrawBorder); checkBoxDrawBorder.Location = new Point(10,58);
                 checkBoxDrawBorder.Visible = false;
 
-                Label _label6 = new Label();
-                _label6.Location = new Point(5,52);
-                _label6.Text = "Border Size:";
-                _label6.Font = label1.Font;
-                tmp.BottomPanel.Controls.Add(_label6);
+                Label labelBorderSize = new Label();
+                labelBorderSize.Location = new Point(5,52);
+                labelBorderSize.Text = "Border Size:";
+                labelBorderSize.Font = label1.Font;
+                tmp.BottomPanel.Controls.Add(labelBorderSize);
 
                 Menu.Add(tmp);
                 #endregion
@@ -434,14 +434,14 @@ namespace PrireLia {
                 tmp.Text = "       Image  -  Settings";
                 tmp.TopButton.TextAlign = ContentAlignment.MiddleLeft;
 
-                Label _label1_ = new Label();
-                _label1_.Text = "Image Transparency Key";
-                _label1_.Width = 160;
-                _label1_.Height = 16;
-                _label1_.Location = new Point(5, 94);
-                _label1_.Font = new Font("Tahoma", 8.25F, FontStyle.Regular);
-                _label1_.BackColor = Color.FromArgb(235,235,235);
-                tmp.Controls.Add(_label1_);
+                Label labelImgTrans = new Label();
+                labelImgTrans.Text = "Image Transparency Key";
+                labelImgTrans.Width = 160;
+                labelImgTrans.Height = 16;
+                labelImgTrans.Location = new Point(5, 94);
+                labelImgTrans.Font = new Font("Tahoma", 8.25F, FontStyle.Regular);
+                labelImgTrans.BackColor = Color.FromArgb(235,235,235);
+                tmp.Controls.Add(labelImgTrans);
 
                 panelImgTrans.Location = new Point(174, 93);
                 panelImgTrans.Size = new Size(16, 16);
