@@ -198,13 +198,10 @@ namespace PrireLia {
         private void cBoxTxtAlign_SelectedIndexChanged(object sender, EventArgs e) {
             if (!dontExecute) {
                 ContentAlignment align = ContentAlignment.MiddleCenter;
-                int i = 0;
                 foreach (ContentAlignment a in Enum.GetValues(typeof(ContentAlignment))) {
                     if (a.ToString() == cBoxTxtAlign.SelectedItem.ToString()) {
                         align = a;
                         break;
-                    } else {
-                        i++;
                     }
                 }
                 foreach (Button b in selectedButton)

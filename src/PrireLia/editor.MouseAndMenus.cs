@@ -533,11 +533,9 @@ namespace PrireLia
             {
                 if (this.fontDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    int i = 0;
                     foreach (Button k in mainForm.btnList.lBtn)
                     {
                         k.Font = this.fontDialog1.Font;
-                        i++;
                     }
                 }
             }
@@ -551,7 +549,6 @@ namespace PrireLia
         {
             if (this.colorDialog1.ShowDialog() == DialogResult.OK)
             {
-                int i = 0;
                 foreach (Button k in mainForm.btnList.lBtn)
                 {
                     bool isselected = false;
@@ -568,7 +565,6 @@ namespace PrireLia
                     {
                         k.BackColor = this.colorDialog1.Color;
                     }
-                    i++;
                 }
                 this.BGpanel.BackColor = this.colorDialog1.Color;
             }

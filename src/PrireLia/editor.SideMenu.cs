@@ -252,10 +252,10 @@ namespace PrireLia
                 menuPanel.Focus();
                 updateControls();
 
-                Settings.Default.CurrentLayout = openFileDialog1.FileName.ToString();
+                Settings.Default.CurrentLayout = openFileDialog1.FileName;
                 Settings.Default.RecentLayout3 = Settings.Default.RecentLayout2;
                 Settings.Default.RecentLayout2 = Settings.Default.RecentLayout1;
-                Settings.Default.RecentLayout1 = openFileDialog1.FileName.ToString();
+                Settings.Default.RecentLayout1 = openFileDialog1.FileName;
 
                 panel1_Click(sender, e);
             }
@@ -355,11 +355,9 @@ namespace PrireLia
             {
                 if (fontDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    int count = 0;
                     foreach (Button btn in selectedButton)
                     {
                         btn.Font = fontDialog1.Font;
-                        count++;
                     }
                 }
             }
@@ -396,14 +394,12 @@ namespace PrireLia
             #endregion
 
             #region UnHighlight not selected
-            count = 0;
             foreach (Button btn in mainForm.btnList.lBtn)
             {
                 if (mainForm.btnList.highlighted[mainForm.btnList.lBtn.IndexOf(btn)] && !selectedButton.Contains(btn))
                 {
                     unHighlightButton(btn, mainForm.btnList.lBtn.IndexOf(btn));
                 }
-                count++;
             }
             #endregion
 
