@@ -7,7 +7,7 @@ using static PrireLia.Tests.Ui;
 
 namespace PrireLia.Tests
 {
-    // One test for each job of shared/JOBS.md, through the overlay and its editor.
+    // One test for each job the program offers, through the overlay and its editor.
     public class JobTests
     {
         static readonly Color[] colours = { Color.Red, Color.Green, Color.Blue, Color.Yellow, Color.Cyan, Color.Orange,
